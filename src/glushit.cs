@@ -34,7 +34,7 @@ private realspeed SKRrealspeed;
 		
 		// Smoke fades with speed. It is opaque at a stop and fully clear at 30, and the alpha goes
 		// negative above that.
-		float alpha = SKRrealspeed.spe/30;
+		float alpha = SKRrealspeed.spe/30f;
 		
 		alpha = 1 - alpha;
 		

@@ -129,7 +129,7 @@ public class languages : MonoBehaviour
 			
 			// The settings file is rewritten in full each time. The line order is what the reader
 			// relies on: quality, reflect, language, traffic, water, FPS, steering.
-			StreamWriter optionswr = new StreamWriter(Application.persistentDataPath+"/option.n4e");
+			StreamWriter optionswr = new StreamWriter(Application.persistentDataPath+"/option.solvaro");
 			
 			optionswr.WriteLine(QualitySettings.GetQualityLevel());//первая строчка = уровень графики
             optionswr.WriteLine(menuoptions.reflect);//вторая строчка = уровень reflect
