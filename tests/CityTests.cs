@@ -7,18 +7,6 @@ using Xunit;
 // The city: orders, refuel, repair, pause, map and saved progress: jobs 15 to 20.
 public class CityTests
 {
-	static string[] Lines(string file) => Game.File(file).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
-
-	static string Output(params string[] commands)
-	{
-		TextWriter console = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { Game.Do(commands); }
-		finally { Console.SetOut(console); }
-		return w.ToString();
-	}
-
 	static void Near(Vector3 want, Vector3 got) => Assert.True((want - got).magnitude < 0.05f, want + " != " + got);
 
 	// Into the city through the garage with this save file.
@@ -54,7 +42,7 @@ public class CityTests
 		Assert.Contains("text textstart: Maintown  Point №1  Window №2\n", end);
 
 		Game.Do("click EndZakaz", "wait 1");
-		Assert.Equal("" + (30000 + cost), Lines("saveplayer.n4e")[8]);
+		Assert.Equal("" + (30000 + cost), Game.Lines("saveplayer.n4e")[8]);
 		Assert.Contains($"text TextMoney: {30000 + cost}$", Game.Screen());
 		Assert.Empty(s.minimap.arrgpsway);
 		Assert.All(s.sklad, k => Assert.True(k.gameObject.activeSelf));
@@ -161,7 +149,7 @@ public class CityTests
 
 		Game.Do("wait 2", "press Let's go!", "wait 2");
 		timeAd.timeAdmob = -1;
-		Assert.Contains("Interstitial shown", Output("key Escape 1", "press Garage", "press Yes", "wait 1"));
+		Assert.Contains("Interstitial shown", Game.Output("key Escape 1", "press Garage", "press Yes", "wait 1"));
 		Assert.Contains("Box \"WAIT...\"", Game.Screen());
 		Game.Do("wait 240");
 		Assert.Equal(2, Application.loadedLevel);
@@ -275,7 +263,7 @@ public class CityTests
 	public void SaveFileIsRebuiltWithDefaultsWhenItHasNotNineLines()
 	{
 		CityWithSave("1\n2\n3\n4\n5\n6\n7\n8\n");
-		Assert.Equal(new[] { "-404.5", "0.2", "-1396.9", "0", "0", "0", "70", "100", "30000" }, Lines("saveplayer.n4e"));
+		Assert.Equal(new[] { "-404.5", "0.2", "-1396.9", "0", "0", "0", "70", "100", "30000" }, Game.Lines("saveplayer.n4e"));
 		Near(new Vector3(-404.5f, 0.2f, -1396.9f), Game.Car().transform.position);
 		Assert.Contains("text TextMoney: 30000$", Game.Screen());
 	}

@@ -51,6 +51,18 @@ static class Game
 	}
 
 	public static string Screen() => Play.Show();
+	public static string[] Lines(string file) => File(file).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+
+	// What the commands wrote to the console.
+	public static string Output(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter w = new StringWriter();
+		Console.SetOut(w);
+		try { Do(commands); }
+		finally { Console.SetOut(console); }
+		return w.ToString();
+	}
 	public static string File(string name) => System.IO.File.ReadAllText(Path.Combine(Application.persistentDataPath, name));
 	public static GameObject Car() => GameObject.FindGameObjectWithTag("Player");
 	public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>()[0];

@@ -6,18 +6,6 @@ using Xunit;
 // The splash, the garage and its menus: jobs 1 to 8.
 public class MenuTests
 {
-	static string[] Lines(string file) => Game.File(file).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
-
-	static string Output(params string[] commands)
-	{
-		TextWriter console = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { Game.Do(commands); }
-		finally { Console.SetOut(console); }
-		return w.ToString();
-	}
-
 	[Fact]
 	public void SplashShowsTheLoadingPictureInTheChosenLanguageAndLoadsTheGarage()
 	{
@@ -46,9 +34,9 @@ public class MenuTests
 	{
 		Game.Start(1);
 		Game.Do("wait 2");
-		Assert.Equal(new[] { "2", "2", "0", "1", "1", "0", "0" }, Lines("option.solvaro"));
+		Assert.Equal(new[] { "2", "2", "0", "1", "1", "0", "0" }, Game.Lines("option.solvaro"));
 		Game.Do("press Menu", "press Settings", "press Quality level: Simple", "press Car traffic: Medium", "press Accept");
-		Assert.Equal(new[] { "3", "2", "0", "2", "1", "0", "0" }, Lines("option.solvaro"));
+		Assert.Equal(new[] { "3", "2", "0", "2", "1", "0", "0" }, Game.Lines("option.solvaro"));
 		Assert.Equal(3, QualitySettings.GetQualityLevel());
 		Assert.Equal(1, menuoptions.ind);
 	}
@@ -66,7 +54,7 @@ public class MenuTests
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "option.solvaro"), "4\n1\n1\n");
 		Host.Load(1);
 		Game.Do("wait 2");
-		Assert.Equal(new[] { "2", "2", "0", "1", "1", "0", "0" }, Lines("option.solvaro"));
+		Assert.Equal(new[] { "2", "2", "0", "1", "1", "0", "0" }, Game.Lines("option.solvaro"));
 		Assert.Equal(0, languages.lang);
 	}
 
@@ -86,13 +74,13 @@ public class MenuTests
 	{
 		Game.Start(1);
 		Game.Do("wait 2", "press Menu", "press Control", "press Steering: Buttons", "press Accept");
-		Assert.Equal("1", Lines("option.solvaro")[6]);
+		Assert.Equal("1", Game.Lines("option.solvaro")[6]);
 
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "saveplayer.n4e"), "1\n2\n3\n4\n5\n6\n7\n8\n9\n");
 		Game.Do("press Reset progress", "press Yes");
-		Assert.Equal(new[] { "-404.5", "0.2", "-1396.9", "0", "0", "0", "70", "100", "30000" }, Lines("saveplayer.n4e"));
+		Assert.Equal(new[] { "-404.5", "0.2", "-1396.9", "0", "0", "0", "70", "100", "30000" }, Game.Lines("saveplayer.n4e"));
 
-		Assert.Contains("OpenURL https://vk.com/sampledev", Output("press About the developer", "press VK"));
+		Assert.Contains("OpenURL https://vk.com/sampledev", Game.Output("press About the developer", "press VK"));
 		Game.Do("press Cancel", "press Exit", "press No");
 		Assert.False(Host.quit);
 		Game.Do("press Exit", "press Yes");
@@ -105,7 +93,7 @@ public class MenuTests
 		Game.Start(1);
 		Game.Do("wait 2", "press Menu", "press rus", "wait 1");
 		Assert.Contains("Button \"Настройки\"", Game.Screen());
-		Assert.Equal("1", Lines("option.solvaro")[2]);
+		Assert.Equal("1", Game.Lines("option.solvaro")[2]);
 
 		languages.lang = 0;
 		Host.Load(1);
@@ -144,7 +132,7 @@ public class MenuTests
 		Game.Do("wait 1", "press >", "press >", "press Accept", "press Color 2", "press <", "press Accept");
 		CarColor paint = Game.Find<CarColor>();
 		Assert.Equal(0, CarColor.ind);
-		Assert.Equal(new[] { "2", "3" }, Lines("carcolor.n4e"));
+		Assert.Equal(new[] { "2", "3" }, Game.Lines("carcolor.n4e"));
 		Assert.Equal(paint.colors[2], Paint(Game.Find<spawn>().lastcar, "color1"));
 		Assert.Equal(paint.colors[3], Paint(Game.Find<spawn>().lastcar, "color2"));
 
@@ -158,7 +146,7 @@ public class MenuTests
 		Game.Start(1);
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "carcolor.n4e"), "3\n");
 		Game.Do("wait 2");
-		Assert.Equal(new[] { "0", "0" }, Lines("carcolor.n4e"));
+		Assert.Equal(new[] { "0", "0" }, Game.Lines("carcolor.n4e"));
 	}
 
 	[Fact]
@@ -185,7 +173,7 @@ public class MenuTests
 	{
 		Game.Start(1);
 		Game.Do("wait 2");
-		string shown = Output("press Let's go!", "wait 1");
+		string shown = Game.Output("press Let's go!", "wait 1");
 		Assert.Contains("Interstitial shown", shown);
 		Assert.Contains("Box \"WAIT...\"", Game.Screen());
 		Assert.Equal(60, timeAd.timeAdmob, 1);
@@ -211,8 +199,8 @@ public class MenuTests
 		Game.Start(1);
 		Game.Do("wait 2");
 		Assert.True(Admanager.instance.FullScreenAdReady());
-		Assert.Contains("Banner shown", Output("press Menu", "wait 1"));
-		Assert.Contains("Banner hidden", Output("press Continue"));
+		Assert.Contains("Banner shown", Game.Output("press Menu", "wait 1"));
+		Assert.Contains("Banner hidden", Game.Output("press Continue"));
 		Assert.Equal(0, menuoptions.ind);
 	}
 }
