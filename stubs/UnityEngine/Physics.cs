@@ -3,6 +3,7 @@
 // hits. Wheel colliders report the rolling rpm of their body and the ground below them, with the
 // slips that the host sets. Collision and ContactPoint carry what the host delivers.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -39,7 +40,11 @@ namespace UnityEngine
 
 		internal Vector3 min => transform.TransformPoint(center) - size * 0.5f;
 		internal Vector3 max => transform.TransformPoint(center) + size * 0.5f;
-		internal bool Contains(Vector3 p) => p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
+		internal bool Contains(Vector3 p)
+		{
+			Vector3 lo = min, hi = max;
+			return p.x > lo.x && p.x < hi.x && p.y > lo.y && p.y < hi.y && p.z > lo.z && p.z < hi.z;
+		}
 	}
 
 	public struct WheelFrictionCurve
@@ -117,15 +122,7 @@ namespace UnityEngine
 	{
 		internal static HashSet<(BoxCollider trigger, BoxCollider other)> contacts = new HashSet<(BoxCollider, BoxCollider)>();
 
-		static List<BoxCollider> Boxes()
-		{
-			List<BoxCollider> boxes = new List<BoxCollider>();
-			foreach (GameObject g in Host.Scene())
-				if (g.activeInHierarchy)
-					foreach (Component c in g.components)
-						if (c is BoxCollider b && b.enabled) boxes.Add(b);
-			return boxes;
-		}
+		static List<BoxCollider> Boxes() => Object.FindObjectsOfType<BoxCollider>().Where(b => b.enabled).ToList();
 
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray.origin, ray.direction, out hit, maxDistance);
 
