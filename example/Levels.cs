@@ -86,7 +86,10 @@ public static class Levels
 
 	static void Splash()
 	{
-		Fill(new GameObject("start").AddComponent<start>());
+		GameObject g = new GameObject("start");
+		// The settings are read on the splash, so the picture is drawn in the saved language.
+		g.AddComponent<menuoptions>().customSkin = new GUISkin();
+		Fill(g.AddComponent<start>());
 	}
 
 	static void Garage()
@@ -132,7 +135,7 @@ public static class Levels
 		GameObject spark = new GameObject("PartPrefab", typeof(ParticleSystem));
 		spark.AddComponent<TimeDestroy>().time = 1;
 		Host.Prefab(spark);
-		Spawner(cam, skin, CityCar("car1", spark), CityCar("car2", spark));
+		Spawner(cam, skin, CityCar("car1", spark, true), CityCar("car2", spark, false));
 
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
@@ -187,7 +190,7 @@ public static class Levels
 
 	static GameObject Icon(string name) => Host.Prefab(new GameObject(name, typeof(RectTransform)));
 
-	static GameObject CityCar(string name, GameObject spark)
+	static GameObject CityCar(string name, GameObject spark, bool autogear)
 	{
 		GameObject car = new GameObject(name, typeof(Rigidbody));
 		car.tag = "Player";
@@ -201,7 +204,7 @@ public static class Levels
 		lights l = car.AddComponent<lights>();
 		crush c = Fill(car.AddComponent<crush>(), hud);
 		car.AddComponent<AudioSource>();
-		e.autogear = true;
+		e.autogear = autogear;
 		e.gearRatio = new[] { 3.5f, 0, 3.5f, 2.2f, 1.5f, 1.1f };
 		e.com = Obj("com", t, 0, 0.4f, 0);
 		e.audio1 = Obj("audio1", t, typeof(AudioSource));

@@ -163,9 +163,8 @@ public class DrivingTests
 	[Fact]
 	public void ManualGearsStepWithKeysAndButtonsStopAtBothEndsPauseTheTorqueAndReverseOnTheThrottle()
 	{
-		Game.City();
+		Game.City("press >");
 		engine e = Engine();
-		e.autogear = false;
 		Game.Do("press STARTENGINE");
 		Game.Do(Press("X", 5));
 		Game.Do("click GearUp", "wait 1");
@@ -186,9 +185,8 @@ public class DrivingTests
 	[Fact]
 	public void TorqueGrowsWithRpmPeaksFrom4000To4500AndIsGoneAbove5500()
 	{
-		Game.City();
+		Game.City("press >");
 		engine e = Engine();
-		e.autogear = false;
 		Game.Do("press STARTENGINE", "key X 1");
 		foreach ((string speed, float torque) in new[] { ("0", 112.5f), ("6.9", 225), ("8.5", 58.7f), ("10", 0) })
 		{

@@ -43,11 +43,13 @@ static class Game
 		foreach (string c in commands) Play.Command(c);
 	}
 
-	// Into the city through the garage, as the player goes.
-	public static void City()
+	// Into the city through the garage, as the player goes, after the given commands in the garage.
+	public static void City(params string[] garage)
 	{
 		Start(1);
-		Do("wait 2", "press Let's go!", "wait 260");
+		Do("wait 2");
+		Do(garage);
+		Do("press Let's go!", "wait 260");
 	}
 
 	public static string Screen() => Play.Show();

@@ -10,7 +10,8 @@ public class MenuTests
 	public void SplashShowsTheLoadingPictureInTheChosenLanguageAndLoadsTheGarage()
 	{
 		Game.Start(0);
-		languages.lang = 1;
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "option.solvaro"), "2\n2\n1\n1\n1\n0\n0\n");
+		Host.Load(0);
 		Game.Do("wait 1");
 		Assert.Contains("DrawTexture \"loadRUS\"", Game.Screen());
 		Assert.Equal(1, Application.loadedLevel);
