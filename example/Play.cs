@@ -1,8 +1,10 @@
 // The player's commands, one a line, as the start program reads them from standard input: input
 // for the next frames, the car moved and hit where the engine's physics would do it, and the screen.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -96,6 +98,11 @@ public static class Play
 			case "show":
 				Console.Write(Show());
 				break;
+			case "look":
+				GameObject[] found = Host.Scene().Where(g => g.name.StartsWith(rest)).ToArray();
+				if (found.Length == 0) Console.WriteLine("nothing named " + rest);
+				foreach (GameObject g in found) Look(g.transform, "");
+				break;
 			case "quit":
 				Host.quit = true;
 				break;
@@ -119,6 +126,28 @@ public static class Play
 		// A joint on what was hit, such as a pole's, breaks.
 		hit.collider.gameObject.SendMessage("OnJointBreak", v);
 	}
+
+	// What the engine would draw of an object and its children: each one's engine components with
+	// their plain values, and a renderer's shared materials (its materials would make copies).
+	static void Look(Transform t, string indent)
+	{
+		Console.WriteLine(indent + t.name + (t.gameObject.activeSelf ? " active " : " inactive ") + t.position + " heading " + Value(t.eulerAngles.y));
+		foreach (Component c in t.gameObject.GetComponents(typeof(Component)).Where(c => c.GetType().Namespace?.StartsWith("Unity") == true))
+		{
+			List<string> values = new List<string>();
+			foreach (MemberInfo m in c.GetType().GetMembers().Where(m => m.DeclaringType.IsSubclassOf(typeof(Component))))
+				if (m is FieldInfo f && Plain(f.FieldType)) values.Add(f.Name + "=" + Value(f.GetValue(c)));
+				else if (m is PropertyInfo p && Plain(p.PropertyType) && p.GetIndexParameters().Length == 0) values.Add(p.Name + "=" + Value(p.GetValue(c)));
+			if (c is Renderer r) values.AddRange(r.sharedMaterials.Select(m => "material " + m?.name + "=" + m?.color));
+			Console.WriteLine(indent + "  " + c.GetType().Name + " " + string.Join(" ", values));
+		}
+		foreach (Transform child in Enumerable.Range(0, t.childCount).Select(t.GetChild)) Look(child, indent + "  ");
+	}
+	static bool Plain(Type type) => type.IsValueType || type == typeof(string);
+	// A struct of the engine's that doesn't print itself, such as a WheelFrictionCurve, prints its fields.
+	static string Value(object v) => v is ValueType && v.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType == typeof(ValueType)
+		? "{" + string.Join(" ", v.GetType().GetFields().Select(f => f.Name + "=" + Value(f.GetValue(v)))) + "}"
+		: Convert.ToString(v, CultureInfo.InvariantCulture);
 
 	public static string Show()
 	{

@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static int pendingLevel = -1;
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-		internal static IEnumerable<GameObject> Scene() => objects.Where(g => !g.destroyed && !g.prefab).ToArray();
+		public static IEnumerable<GameObject> Scene() => objects.Where(g => !g.destroyed && !g.prefab).ToArray();
 
 		// Keeps an object and its children out of the scene, for Instantiate to copy.
 		public static GameObject Prefab(GameObject g)

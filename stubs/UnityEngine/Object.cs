@@ -97,6 +97,7 @@ namespace UnityEngine
 				if (c is T t) return t;
 			return default;
 		}
+		public Component[] GetComponents(Type type) => components.FindAll(type.IsInstanceOfType).ToArray();
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
