@@ -127,7 +127,7 @@ class RenderCubemapReflection : MonoBehaviour {
 	
 	void OnDisable() { 
 		// DestroyImmediate is used because the script also runs in edit mode.
-		DestroyImmediate(cam); 
+		DestroyImmediate(go); 
 		DestroyImmediate(rtex); 
 	} 
 } 

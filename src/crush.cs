@@ -52,7 +52,7 @@ public class crush : MonoBehaviour
 		{
 		hp=0;
 		}
-		ContactPoint contactPoint = collision.contacts[0];
+		ContactPoint contactPoint = contact;
 		Quaternion rot = Quaternion.FromToRotation(Vector3.up, contactPoint.normal);
 		Vector3 pos = contactPoint.point;	
 		GameObject _part  =Instantiate(PartPrefab, pos, rot);

@@ -18,6 +18,7 @@ public float povmigotch;
 	public float migtime2 = 0.5f;
 
 	private int lastsvet = -1;
+	private bool laststop;
 
 	private engine SKRengine;
 
@@ -32,11 +33,12 @@ public float povmigotch;
 		
 		
 		
-		// Lamps switch only when the light mode changes, so light2 reflects the brake state at
-		// that moment.
-		if(lastsvet != svet)
+		// Lamps switch only when the light mode or the brake state changes; light2 is off while
+		// braking.
+		if(lastsvet != svet || laststop != SKRengine.stopsign)
 		{
 			lastsvet = svet;
+			laststop = SKRengine.stopsign;
 //обычный свет
 			if(svet == 1)
 			{

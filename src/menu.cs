@@ -66,7 +66,8 @@ public class menu : MonoBehaviour
 			// timer, then the scene loads anyway.
 			if(time > 0)
 			{
-				time -= Time.deltaTime;
+				// OnGUI runs several times a frame; the time is counted once, at the repaint.
+				if(Event.current.type == EventType.Repaint) time -= Time.deltaTime;
 				GUI.Box(new Rect(0, 0, Screen.width, Screen.height), "WAIT...");
 				if(Admanager.instance.FullScreenAdReady())
 				{

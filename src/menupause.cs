@@ -157,10 +157,11 @@ public class menupause : MonoBehaviour {
         if (load)
         {
             // This relies on timeScale having been set back to 1 above; at 0, deltaTime stays 0
-            // and time never falls.
+            // and time never falls. OnGUI runs several times a frame; the time is counted once, at
+            // the repaint.
             if (time > 0)
             {
-                time -= Time.deltaTime;
+                if (Event.current.type == EventType.Repaint) time -= Time.deltaTime;
                 GUI.Box(new Rect(0, 0, Screen.width, Screen.height), "WAIT...");
                 if (Admanager.instance.FullScreenAdReady())
                 {

@@ -147,9 +147,11 @@ public class minimap_gps : MonoBehaviour
                 }
             }
         }
+        // A target checkpoint that the links don't reach has no last; the route then ends at the
+        // start and draws no segments.
+        if (targettemp.last == null) targettemp = temp;
         minimap_checkpoints point = targettemp;
         int number = 0;
-        // The target checkpoint must be reachable from the start; otherwise last runs out to null.
         while (point != temp)
         {
             number++;

@@ -308,7 +308,8 @@ public class skid : MonoBehaviour {
 		Mark.GetComponent<Renderer>().useLightProbes = false; 
 		
 		
-		// Each mark piece lives 5 seconds.
+		// Each mark piece lives 5 seconds, and its mesh with it.
 		Destroy(Mark, 5);
+		Destroy(mesh, 5);
 	}
 }

@@ -142,8 +142,9 @@ public class wheels : MonoBehaviour {
 			materialInd=T.GetMaterialIndex(hit2.point);
 			}
 			else{
-				// The hit object must have a Renderer. Unlisted material names count as 3.
-				materialName=hit2.collider.GetComponent<Renderer>().material.name;
+				// Unlisted material names, and a hit without a Renderer, count as 3.
+				Renderer R=hit2.collider.GetComponent<Renderer>();
+				materialName=R!=null?R.material.name:"";
 				
 				materialInd=3;
 				

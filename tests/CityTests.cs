@@ -224,10 +224,10 @@ public class CityTests
 	}
 
 	[Fact]
-	public void RouteTakesTheShorterWayFollowsOneWayLinksAndIsEmptyWhenStartAndTargetShareACheckpoint()
+	public void RouteTakesTheShorterWayFollowsOneWayLinksAndIsEmptyWhenTheTargetIsUnreachableOrSharesTheStartsCheckpoint()
 	{
 		Game.Start(2);
-		minimap_checkpoints start = Checkpoint(600, 0), a = Checkpoint(620, 60), b = Checkpoint(620, 130), far = Checkpoint(700, 100), target = Checkpoint(600, 200);
+		minimap_checkpoints start = Checkpoint(600, 0), a = Checkpoint(620, 60), b = Checkpoint(620, 130), far = Checkpoint(700, 100), target = Checkpoint(600, 200), lone = Checkpoint(800, 200);
 		start.next = new[] { far, a };
 		far.next = new[] { target };
 		a.next = new[] { b };
@@ -240,6 +240,12 @@ public class CityTests
 		Assert.Equal(new[] { start, a, b, target }, gps.arrpointofway);
 		Game.Do("wait 1");
 		Near(Game.Find<minimap_points>().player_icon.anchoredPosition3D + new Vector3(10, 30, 0) * 0.3f, gps.arrgpsway[0].anchoredPosition3D);
+
+		// No link leads to lone: the old route goes and none is drawn.
+		gps.targetrealpos = lone.pos;
+		gps.FindWay();
+		Assert.Equal(new[] { start }, gps.arrpointofway);
+		Assert.Empty(gps.arrgpsway);
 
 		gps.targetrealpos = start.pos + new Vector3(5, 0, 5);
 		gps.FindWay();

@@ -85,7 +85,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void HeadlightsSignalsExhaustSmokeFadingWithSpeedAndTheSpeedFollowTheCar()
+	public void HeadlightsTheTailLightUnderTheBrakeSignalsExhaustSmokeFadingWithSpeedAndTheSpeedFollowTheCar()
 	{
 		Game.City();
 		lights l = Game.Car().GetComponent<lights>();
@@ -102,6 +102,10 @@ public class DrivingTests
 		Assert.Equal(0.5f * Engine().glush, smoke.startSize);
 		Assert.True(smoke.startSize > 0.5f);
 		Assert.Equal(0.5f, smoke.startColor.a);
+		// The tail light, off while the car stood braked, comes on when it drives and goes off under the brake.
+		Assert.True(l.light2.activeSelf);
+		Game.Do("key S 2");
+		Assert.False(l.light2.activeSelf);
 	}
 
 	[Fact]
@@ -240,7 +244,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void EachSurfaceSetsGripAndDampingAndTheTerrainGoesByItsHeaviestLayer()
+	public void EachSurfaceSetsGripAndDampingAColliderWithoutARendererGripsAsTheRoadAndTheTerrainGoesByItsHeaviestLayer()
 	{
 		Game.City();
 		WheelCollider w = Wheels()[0];
@@ -251,10 +255,13 @@ public class DrivingTests
 			Assert.Equal(grip, w.forwardFriction.stiffness, 4);
 			Assert.Equal(damping, w.wheelDampingRate, 4);
 		}
+		// The house's roof has a collider and no renderer: it grips as the road.
+		Game.Do(Game.At(-30, 4.1f, 50), "wait 1");
+		Assert.Equal((1f, 0.2f), (w.forwardFriction.stiffness, w.wheelDampingRate));
 	}
 
 	[Fact]
-	public void SkiddingOnTheRoadSmokesWithTheSlipSquaredScreechesOnlyPastTheThresholdAndItsMarksLastFiveSeconds()
+	public void SkiddingOnTheRoadSmokesWithTheSlipSquaredScreechesOnlyPastTheThresholdAndItsMarksAndTheirMeshesLastFiveSeconds()
 	{
 		Game.City();
 		skid s = Wheels()[0].GetComponent<skid>();
@@ -264,11 +271,13 @@ public class DrivingTests
 		Assert.True(s.sound.activeSelf);
 		Assert.Equal(1 - 0.6f * 0.2f, s.wheel.forwardFriction.stiffness, 4);
 		Assert.Equal("skidroad", Object.FindObjectsOfType<MeshRenderer>().First(r => r.name == "Mark").sharedMaterials[0].name);
+		Mesh[] meshes = Object.FindObjectsOfType<MeshFilter>().Where(f => f.name == "Mark").Select(f => f.mesh).ToArray();
 		Game.Do("slip 0.4 0.4", "wait 1");
 		Assert.Equal(0, smoke.emissionRate);
 		Assert.False(s.sound.activeSelf);
 		Game.Do("wait 250");
 		Assert.Equal(0, Count("Mark"));
+		Assert.All(meshes, m => Assert.True(m == null));
 	}
 
 	[Fact]

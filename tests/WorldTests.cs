@@ -56,6 +56,12 @@ public class WorldTests
 		Assert.DoesNotContain(s.Bots1.Concat(s.Bots2), b => b.activeSelf);
 		Assert.Equal((0, 0), (s.activebots1, s.activebots2));
 		Assert.All(Lane("Point1").Concat(Lane("Point2")), p => Assert.Equal(0, p.zanyat));
+
+		// Two points of a tag for three bots: the pools are filled all the same.
+		Game.Start(2);
+		foreach (GameObject p in GameObject.FindGameObjectsWithTag("Point1").Skip(2)) p.tag = "Untagged";
+		Game.Do("wait 2");
+		Assert.DoesNotContain(null, Game.Find<bot_spawn>().Bots1);
 	}
 
 	[Fact]

@@ -137,6 +137,14 @@ namespace UnityEngine
 		}
 	}
 
+	// The host runs OnGUI once a frame, for the repaint.
+	public enum EventType { Repaint }
+	public class Event
+	{
+		public static Event current = new Event();
+		public EventType type;
+	}
+
 	public static class GUILayout
 	{
 		public static void Label(string text) => GUI.Label(new Rect(0, 0, Screen.width, 20), text);
