@@ -84,7 +84,7 @@ public class bot_spawn : MonoBehaviour {
 			}
 			// Bots are created at y 9999, far from the player, so the first Update recycles and
 			// places them.
-			GameObject bot = (GameObject)Instantiate (PrefBot[rnd], new Vector3(0f, 9999f, 0f), transform.rotation);
+			GameObject bot = Instantiate (PrefBot[rnd], new Vector3(0f, 9999f, 0f), transform.rotation);
 			Bots1 [i] = bot;
 		}
 		activebots1 = numb;
@@ -100,7 +100,7 @@ public class bot_spawn : MonoBehaviour {
 				}
 				rnd3 += BotCountRare [j];
 			}
-			GameObject bot = (GameObject)Instantiate (PrefBot[rnd], new Vector3(0f, 9999f, 0f), transform.rotation);
+			GameObject bot = Instantiate (PrefBot[rnd], new Vector3(0f, 9999f, 0f), transform.rotation);
 			Bots2 [i] = bot;
 		}
 		activebots2 = numb;

@@ -10,9 +10,9 @@ public class remake : MonoBehaviour {
         GameObject b = GameObject.FindGameObjectWithTag("stolb");
 	    while(b!=null)
         {
-            GameObject s = Instantiate(a, b.transform.position, b.transform.rotation) as GameObject;
+            Instantiate(a, b.transform.position, b.transform.rotation);
             b.tag = "AI";
-            DestroyImmediate(b.gameObject);
+            DestroyImmediate(b);
             b = GameObject.FindGameObjectWithTag("stolb");
         }
 	}

@@ -21,17 +21,17 @@ public class spawn : MonoBehaviour {
 			// Level 1 spawns at this transform. Other levels use the position and rotation stored
 			// in save_progress.
 			if(Application.loadedLevel==1){
-				clone = Instantiate(car[numbcar], transform.position, transform.rotation) as GameObject;
+				clone = Instantiate(car[numbcar], transform.position, transform.rotation);
 			}
 			else{
 				clone = Instantiate(car[numbcar], 
-					new Vector3(save_progress.posx,save_progress.posy,save_progress.posz), Quaternion.Euler(save_progress.rotx,save_progress.roty,save_progress.rotz)) as GameObject;
+					new Vector3(save_progress.posx,save_progress.posy,save_progress.posz), Quaternion.Euler(save_progress.rotx,save_progress.roty,save_progress.rotz));
 			}
 			// Only levels 2 and 3 point CamCar at the new car.
 			if(Application.loadedLevel==2 || Application.loadedLevel==3){
 				cam.transform.GetComponent<CamCar>().car=clone.transform;
 			}
-			lastcar=clone.gameObject;
+			lastcar=clone;
 			lastnumbcar=numbcar;
 			CarColor.Instance.Read();
 		}
