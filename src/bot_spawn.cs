@@ -70,8 +70,6 @@ public class bot_spawn : MonoBehaviour {
 		}
 		Bots1 = new GameObject[numb];
 		for (int i = 0; i < numb; i++) {
-			// Unused here; the initial bots are parked out of sight and placed later by Update.
-			pointNext point = spawnPoints1 [i % spawnPoints1.Length];
 			// Weighted prefab choice, e.g. weights 3,1 give the first prefab three times in four.
 			int rnd = Random.Range (0, BotCountRareSum);
 			int rnd3 = 0;
@@ -90,7 +88,6 @@ public class bot_spawn : MonoBehaviour {
 		activebots1 = numb;
 		Bots2 = new GameObject[numb];
 		for (int i = 0; i < numb; i++) {
-			pointNext point = spawnPoints2 [i % spawnPoints2.Length];
 			int rnd = Random.Range (0, BotCountRareSum);
 			int rnd3 = 0;
 			for (int j = 0; j < BotCountRare.Length; j++) {
