@@ -34,14 +34,13 @@ public class crush : MonoBehaviour
 	}
 	void OnCollisionEnter(Collision collision)
 	{
-		int i = 0;
 		// Every contact point is handled separately, so one collision with several contacts costs
 		// health, plays sound and spawns sparks several times.
 		foreach (ContactPoint contact in collision.contacts)
     	{
 		// Only the relative velocity along the contact normal counts, so glancing scrapes do
 		// little damage.
-		sila=Vector3.Project(collision.relativeVelocity, collision.contacts[i].normal).magnitude;
+		sila=Vector3.Project(collision.relativeVelocity, contact.normal).magnitude;
 		// Impacts at 1 or below, or involving any collider tagged barier, are ignored.
 		if (sila>1&&contact.thisCollider.tag!="barier"&&contact.otherCollider.tag!="barier")
 		{
@@ -52,14 +51,12 @@ public class crush : MonoBehaviour
 		{
 		hp=0;
 		}
-		ContactPoint contactPoint = contact;
-		Quaternion rot = Quaternion.FromToRotation(Vector3.up, contactPoint.normal);
-		Vector3 pos = contactPoint.point;	
+		Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
+		Vector3 pos = contact.point;	
 		GameObject _part  =Instantiate(PartPrefab, pos, rot);
 		// Each spark object is destroyed one second after it appears.
 		Destroy(_part,1);
 		}
-		i++;
 		}
 	}
 
