@@ -42,7 +42,7 @@ public class minimap : MonoBehaviour
         {
             // Found lazily through CamCar on this object, so a CamCar with its car set must be
             // present by the first Update.
-            carspeed = base.transform.GetComponent<CamCar>().car.GetComponent<realspeed>();
+            carspeed = transform.GetComponent<CamCar>().car.GetComponent<realspeed>();
         }
         if (openmap == false)
         {

@@ -52,9 +52,8 @@ public class minimap_gps : MonoBehaviour
                 temp.z /= baseskript.sizey;
                 temp.y = 0;
                 // Atan covers only ±90°, which is enough because a segment looks the same from
-                // either end. 57.29578 turns radians into degrees, and rot turns it with the
-                // rotating map.
-                arrgpsway[i].transform.rotation = Quaternion.Euler(0, 0, baseskript.rot + Mathf.Atan(temp.z / temp.x) * 57.29578f);
+                // either end. rot turns it with the rotating map.
+                arrgpsway[i].transform.rotation = Quaternion.Euler(0, 0, baseskript.rot + Mathf.Atan(temp.z / temp.x) * Mathf.Rad2Deg);
                 // Width is six times the segment length in map widths; the other axes keep
                 // iconsize.
                 iconsize.x = temp.magnitude * 6;
@@ -83,7 +82,7 @@ public class minimap_gps : MonoBehaviour
                 temp.x /= baseskript.sizex;
                 temp.z /= baseskript.sizey;
                 temp.y = 0;
-                arrgpsway[i].transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan(temp.z / temp.x) * 57.29578f);
+                arrgpsway[i].transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan(temp.z / temp.x) * Mathf.Rad2Deg);
                 iconsize.x = temp.magnitude * 6;
                 arrgpsway[i].localScale = iconsize;
             }
