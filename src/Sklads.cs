@@ -42,7 +42,7 @@ public class Sklads : MonoBehaviour
     public int zakaz_cost;
 
     public minimap_gps minimap;
-    float updatetimermimimap;
+    float updatetimerminimap;
 
     void Awake()
     {
@@ -97,11 +97,11 @@ public class Sklads : MonoBehaviour
             {
                 car = cam.GetComponent<CamCar>().car;
             }
-            updatetimermimimap += Time.deltaTime;
+            updatetimerminimap += Time.deltaTime;
             // The route is recomputed every 5 seconds while an order is active.
-            if (updatetimermimimap > 5)
+            if (updatetimerminimap > 5)
             {
-                updatetimermimimap = 0;
+                updatetimerminimap = 0;
                 minimap.FindWay();
             }
         }
