@@ -20,7 +20,7 @@ public class endzakazmenu : MonoBehaviour
     {
         textopen.text = based.towns[skl.ntown] + "  Point №" + skl.npunkt + "  Window №" + skl.nokno;
         textstart.text = based.towns[based.zakaz_st.ntown] + "  Point №" + based.zakaz_st.npunkt + "  Window №" + based.zakaz_st.nokno;
-        textdistan.text = string.Empty + (int)based.zakaz_distan + " m";
+        textdistan.text = "" + (int)based.zakaz_distan + " m";
         texttype.text = based.types[based.zakaz_type];
         // damages is looked up by cargo type, like types, so it needs an entry for every type
         // index.

@@ -15,12 +15,12 @@ public class waterqual : MonoBehaviour {
 		if(i==1){
 			a1.SetActive(false);
 			a2.SetActive(true);
-			a2.GetComponent<Water>().waterMode =UnityStandardAssets.Water.Water.WaterMode.Simple;
+			a2.GetComponent<Water>().waterMode =Water.WaterMode.Simple;
 		}
 		if(i==2){
 			a1.SetActive(false);
 			a2.SetActive(true);
-			a2.GetComponent<Water>().waterMode =UnityStandardAssets.Water.Water.WaterMode.Refractive;
+			a2.GetComponent<Water>().waterMode =Water.WaterMode.Refractive;
 		}
 	}
 }
